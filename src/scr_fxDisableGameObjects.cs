@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class scr_fxDisableGameObjects : MonoBehaviour, IButtonEffect
+{
+    public GameObject[] gameObjects;
+
+    public void Execute()
+    {
+        for(int i = 0; i < gameObjects.Length; ++i)
+        {
+            // Null entries are skipped; an empty array does nothing.
+            if(gameObjects[i] != null)
+            {
+                gameObjects[i].SetActive(false);
+            }
+        }
+    }
+}
