@@ -48,8 +48,6 @@ namespace UnityEngine
         internal static double time;
         static int frame;
 
-        public static IReadOnlyList<GameObject> Objects { get { return objects; } }
-
         /// <summary>Builds a scene as the engine loads one: fields are set before Awake and OnEnable run.</summary>
         public static void Load(Action build)
         {
