@@ -44,26 +44,26 @@ public class scr_freezerEvents : MonoBehaviour
     /// </summary>
     public void CloseFrontDoor()
     {
+        frontDoorBtn.ToggleManuallyOff();
+
         iTween.RotateTo(frontDoor, iTween.Hash(
                 "y", 0,
                 "time", 1,
                 "delay", 0,
                 "easetype", iTween.EaseType.easeInOutSine
             ));
-
-        frontDoorBtn.ToggleManuallyOff();
     }
 
     public void CloseBackDoor()
     {
+        backDoorBtn.ToggleManuallyOff();
+
         iTween.RotateTo(backDoor, iTween.Hash(
                 "y", 0,
                 "time", 1,
                 "delay", 0,
                 "easetype", iTween.EaseType.easeInOutSine
             ));
-
-        backDoorBtn.ToggleManuallyOff();
     }
 
     /// <summary>

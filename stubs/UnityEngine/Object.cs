@@ -122,10 +122,10 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
-        /// <summary>Calls the method, of any visibility, on every component that has it.</summary>
+        /// <summary>Calls the method, of any visibility, on every MonoBehaviour that has it.</summary>
         public void SendMessage(string methodName, object value = null)
         {
-            foreach (var c in components.ToArray()) c.Message(methodName, value);
+            foreach (var c in components.ToArray()) if (c is MonoBehaviour) c.Message(methodName, value);
         }
 
         internal GameObject Clone(Transform parent)
