@@ -46,6 +46,11 @@ public class JobTests
         return Get<Animator>(name);
     }
 
+    static IEnumerable<string> States(params string[] names)
+    {
+        return names.Select(name => Animator(name).state);
+    }
+
     static void Near(Vector3 expected, Vector3 actual)
     {
         Assert.True((expected - actual).magnitude < 1e-3f, "expected " + expected + ", got " + actual);
@@ -213,7 +218,7 @@ public class JobTests
         Started();
         var shelf = Get<scr_button>("shelfButton");
         Do("click blancherButton", "wait 0.5");
-        Assert.Equal(new[] { "blancherRun", "conveyorRun", "dumperRun", "bounce" }, new[] { "blancher", "conveyor", "dumper", "bouncyFruit" }.Select(n => Animator(n).state));
+        Assert.Equal(new[] { "blancherRun", "conveyorRun", "dumperRun", "bounce" }, States("blancher", "conveyor", "dumper", "bouncyFruit"));
         Assert.False(shelf.enabled);
         Near(Vector3.zero, shelf.transform.localScale);
         Assert.False(Find("backButton").activeSelf);
@@ -224,7 +229,7 @@ public class JobTests
 
         Do("click cancelButton(Clone)", "wait 0.5");
         Assert.Null(Find("cancelButton(Clone)"));
-        Assert.Equal(new[] { "blancherIdle", "idle", "idle", "rest" }, new[] { "blancher", "conveyor", "dumper", "bouncyFruit" }.Select(n => Animator(n).state));
+        Assert.Equal(new[] { "blancherIdle", "idle", "idle", "rest" }, States("blancher", "conveyor", "dumper", "bouncyFruit"));
         Assert.True(shelf.enabled);
         Near(Vector3.one, shelf.transform.localScale);
         Assert.True(Find("backButton").activeSelf);
@@ -248,7 +253,7 @@ public class JobTests
         Assert.Null(Find("cancelButton(Clone)"));
 
         Do("send fruitButton FinishedAnimation", "wait 0.5", "click blancherButton", "wait 0.5", "send blancherButton FinishedAnimation", "wait 0.5");
-        Assert.Equal(new[] { "blancherRun", "idle", "idle", "rest" }, new[] { "blancher", "conveyor", "dumper", "bouncyFruit" }.Select(n => Animator(n).state));
+        Assert.Equal(new[] { "blancherRun", "idle", "idle", "rest" }, States("blancher", "conveyor", "dumper", "bouncyFruit"));
         Assert.Null(Find("cancelButton(Clone)"));
         Assert.Null(Find("uiName(Clone)"));
         Assert.True(Find("backButton").activeSelf);
@@ -298,14 +303,14 @@ public class JobTests
         Do("click runButton");
         Assert.True(Find("steamCloud").activeSelf);
         Assert.False(Find("hint").activeSelf);
-        Assert.Equal(new[] { "conveyorRun", "blancherRun", "dumperRun", "fruitLoop" }, new[] { "conveyor", "blancher", "dumper", "ladder2" }.Select(n => Animator(n).state));
+        Assert.Equal(new[] { "conveyorRun", "blancherRun", "dumperRun", "fruitLoop" }, States("conveyor", "blancher", "dumper", "ladder2"));
         Assert.Equal(0.5f, Animator("ladder2").normalizedTime);
         Assert.True(Get<ParticleSystem>("steam").isPlaying);
         Near(new Vector3(0, 45, 0), Find("spinner").transform.localEulerAngles);
         Do("click stopButton");
         Assert.False(Get<ParticleSystem>("steam").isPlaying);
         Assert.False(Find("steamCloud").activeSelf);
-        Assert.Equal(new[] { "conveyorIdle", "blancherIdle", "dumperIdle" }, new[] { "conveyor", "blancher", "dumper" }.Select(n => Animator(n).state));
+        Assert.Equal(new[] { "conveyorIdle", "blancherIdle", "dumperIdle" }, States("conveyor", "blancher", "dumper"));
     }
 
     [Fact]
