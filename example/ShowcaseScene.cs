@@ -27,7 +27,8 @@ public static class ShowcaseScene
 
     static void Place()
     {
-        // First, so that Instance is set before the Start of the scripts that read it.
+        // Before the handler, so that its Start runs first: it reads Instance, which the handler sets in Awake.
+        var hint = Add<scr_disableOnCancelPressed>("hint", pivot + new Vector3(2, 3, 0)).gameObject;
         var handler = Add<scr_buttonHandler>("buttonHandler", far);
 
         var carriage = Add<Transform>("carriage", new Vector3(0, 4, -20));
@@ -47,7 +48,6 @@ public static class ShowcaseScene
         handler.bgObject = Add<SpriteRenderer>("uiNameBackground", far);
         handler.bgObject.sprite = Art("nameBackground");
 
-        var hint = Add<scr_disableOnCancelPressed>("hint", pivot + new Vector3(2, 3, 0)).gameObject;
         var popups = Add<scr_popupHandler>("popupHandler", far);
         popups.canvas = Add<Canvas>("infoCanvas", new Vector3(0, 0, 3), mainCamera.transform);
         var popup = Add<Image>("popup", Vector3.zero, popups.canvas.transform);

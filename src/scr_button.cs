@@ -58,6 +58,7 @@ public class scr_button : MonoBehaviour
 
 	public void OnEnable ()
 	{
+		scaleUpAgain = true;
 		ShowButton();
 	}
 	
@@ -87,7 +88,7 @@ public class scr_button : MonoBehaviour
 
 	public void SetDefaultScale(Vector2 to)
 	{
-		defaultScale = to;
+		defaultScale = new Vector3(to.x, to.y, defaultScale.z);
 	}
 	
 	public void SetScaleUpAgain(bool to)
@@ -152,7 +153,7 @@ public class scr_button : MonoBehaviour
 			{
 				isPressed = true;
 				
-				StopCoroutine("coScale");
+				StopAllCoroutines();
                 if (gameObject.activeInHierarchy)
                     StartCoroutine(coScale(defaultScale, startScale, targetScale));
 
@@ -163,7 +164,6 @@ public class scr_button : MonoBehaviour
 			else if (isPressed && !stillDown)
 			{
 				isPressed = false;
-				timeHoldDown = 0;
 				
 				StopAllCoroutines();
                 if (gameObject.activeInHierarchy)
@@ -172,6 +172,7 @@ public class scr_button : MonoBehaviour
 				if (ButtonUpEvent != null) {
 					ButtonUpEvent(this, timeHoldDown);
 				}
+				timeHoldDown = 0;
 			}
 			
 			
@@ -191,7 +192,7 @@ public class scr_button : MonoBehaviour
 					ButtonPressedEvent(this, timeHoldDown);
 				}
 
-				StopCoroutine("coScale");
+				StopAllCoroutines();
 				
 				if (scaleUpAgain && gameObject.activeInHierarchy)
 				{
@@ -210,7 +211,7 @@ public class scr_button : MonoBehaviour
 
 				if (hit.collider == collider)
 				{
-					StopCoroutine("coScale");
+					StopAllCoroutines();
 
 					isDown = true;
 					isPressed = false;

@@ -30,10 +30,9 @@ public class scr_buttonHandler : MonoBehaviour
     
     public event System.Action OnCancelPressed;
 
-	void Start () 
+	void Awake () 
 	{
-		// Instance is only set in Start; code that reads it from another object's Start depends on
-		// script order.
+		// Set in Awake, which runs before every Start, so other objects can read Instance in theirs.
 		instance = this;
 
 		animationButtons = new List<scr_animationButton>();
@@ -134,7 +133,7 @@ public class scr_buttonHandler : MonoBehaviour
 
 	/// <summary>
 	/// The label and background are destroyed 0.31 s later, just after the 0.3 s slide-out. The
-	/// fields still point at them until then.
+	/// fields are cleared at once, so a name shown meanwhile gets a new background.
 	/// </summary>
 	public void HideUIName()
 	{
@@ -145,11 +144,13 @@ public class scr_buttonHandler : MonoBehaviour
 		var default2 = currentUIName.transform.localPosition;
 		iTween.MoveTo(currentUIName.gameObject, iTween.Hash("y", default2.y + 1.3f, "time", 0.3f, "islocal", true) );
 		Destroy(currentUIName.gameObject, 0.31f);
+		currentUIName = null;
 		
 		var default1 = currentUINameBG.transform.localPosition;
 		// The background moves to a target worked out from the label's y, not its own.
 		iTween.MoveTo(currentUINameBG.gameObject, iTween.Hash("y", default2.y + 1.3f, "time", 0.3f, "islocal", true) );
 		Destroy(currentUINameBG.gameObject, 0.31f);
+		currentUINameBG = null;
 	}
 
 	/// <summary>
@@ -208,11 +209,12 @@ public class scr_buttonHandler : MonoBehaviour
 			return;
 		}
 
-		// currentCancelBtn is not cleared here, so ShowCancelAnimationButton returns early until
-		// the destroyed object reads as null.
+		// currentCancelBtn is cleared at once, so ShowCancelAnimationButton makes a new one while
+		// this one shrinks away.
 		currentCancelBtn.enabled = false;
 		iTween.ScaleTo(currentCancelBtn.gameObject, iTween.Hash("scale", Vector3.zero, "time", 0.3f ));
 		Destroy(currentCancelBtn.gameObject, 0.31f);
+		currentCancelBtn = null;
 	}
 
 	public bool IsDisabled()

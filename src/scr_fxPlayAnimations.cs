@@ -14,7 +14,7 @@ public class scr_fxPlayAnimations : MonoBehaviour, IButtonEffect
             Debug.LogError("Animation name size does not equal animation size");
         }
 
-        for(int i = 0; i < animations.Length; ++i)
+        for(int i = 0; i < animations.Length && i < animationNames.Length; ++i)
         {
             if(animations[i] != null)
             {

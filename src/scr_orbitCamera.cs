@@ -63,7 +63,8 @@ public class scr_orbitCamera : MonoBehaviour {
 
 		yield return new WaitForSeconds(introTransitionTime);
 
-		SetAcitve(true);
+		// A popup opened during the intro keeps input off; closing it turns input on.
+		SetAcitve(!FindObjectOfType<scr_popupHandler>().IsActive());
 
 		if(OnIntroDone != null) {
 			OnIntroDone();
@@ -112,6 +113,8 @@ public class scr_orbitCamera : MonoBehaviour {
 	}
 
 	void OnPinch (PinchInfo PI) {
+
+		if(!isActive) return;
 
 		zoomSpeed -= PI.magnitude * zoomModifierPinch;
 		IsInputing();

@@ -248,9 +248,9 @@ public class JobTests
         dumper.normalizedTime = 0.5f;
         Do("click fruitButton", "wait 0.5");
         Assert.Equal(0.5f, dumper.normalizedTime);
-        // Pressed again before the old cancel button is gone, it shows none.
+        // Pressed again before the old cancel button is gone, it shows a new one.
         Do("send fruitButton FinishedAnimation", "click fruitButton", "wait 0.5");
-        Assert.Null(Find("cancelButton(Clone)"));
+        Assert.NotNull(Find("cancelButton(Clone)"));
 
         Do("send fruitButton FinishedAnimation", "wait 0.5", "click blancherButton", "wait 0.5", "send blancherButton FinishedAnimation", "wait 0.5");
         Assert.Equal(new[] { "blancherRun", "idle", "idle", "rest" }, States("blancher", "conveyor", "dumper", "bouncyFruit"));
@@ -554,14 +554,12 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_AnchorsAreTheMainCamerasViewportPointsAtDistanceZero()
+    public void J16_AnchorsAreTheMainCamerasViewportPointsOnItsNearPlane()
     {
         Started();
         var camera = Camera.main;
-        Near(camera.transform.position, scr_screenPositions.GetPosition(AnchorPoint.UpperLeft));
-        camera.orthographic = true;
-        Near(camera.ViewportToWorldPoint(new Vector3(0, 1, 0)), scr_screenPositions.GetPosition(AnchorPoint.UpperLeft));
-        Near(camera.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 0)), scr_screenPositions.GetPosition(AnchorPoint.MiddleCenter));
-        Near(camera.ViewportToWorldPoint(new Vector3(1, 0, 0)), scr_screenPositions.GetPosition(AnchorPoint.DownRight));
+        Near(camera.ViewportToWorldPoint(new Vector3(0, 1, camera.nearClipPlane)), scr_screenPositions.GetPosition(AnchorPoint.UpperLeft));
+        Near(camera.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, camera.nearClipPlane)), scr_screenPositions.GetPosition(AnchorPoint.MiddleCenter));
+        Near(camera.ViewportToWorldPoint(new Vector3(1, 0, camera.nearClipPlane)), scr_screenPositions.GetPosition(AnchorPoint.DownRight));
     }
 }

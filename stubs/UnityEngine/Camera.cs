@@ -6,6 +6,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60;
+        public float nearClipPlane = 0.3f;
         public bool orthographic;
         public float orthographicSize = 5;
 
