@@ -54,7 +54,7 @@ public class scr_orbitCamera : MonoBehaviour {
 	IEnumerator DoIntro() {
 
 		// Input is ignored for the 2.5 s wait plus the 3 s flight, 5.5 s in all.
-		SetAcitve(false);
+		SetActive(false);
 
 		yield return new WaitForSeconds(2.5f);
 
@@ -64,7 +64,7 @@ public class scr_orbitCamera : MonoBehaviour {
 		yield return new WaitForSeconds(introTransitionTime);
 
 		// A popup opened during the intro keeps input off; closing it turns input on.
-		SetAcitve(!FindObjectOfType<scr_popupHandler>().IsActive());
+		SetActive(!FindObjectOfType<scr_popupHandler>().IsActive());
 
 		if(OnIntroDone != null) {
 			OnIntroDone();
@@ -108,7 +108,7 @@ public class scr_orbitCamera : MonoBehaviour {
 			Vector3 pointerPosition = transform.localPosition;
 			transform.localPosition = new Vector3(maxZoom, pointerPosition.y, pointerPosition.z);
 		}
-		IsInputing();
+		SetInputing();
 
 	}
 
@@ -117,7 +117,7 @@ public class scr_orbitCamera : MonoBehaviour {
 		if(!isActive) return;
 
 		zoomSpeed -= PI.magnitude * zoomModifierPinch;
-		IsInputing();
+		SetInputing();
 
 	}
 	
@@ -133,7 +133,7 @@ public class scr_orbitCamera : MonoBehaviour {
 
 		orbitSpeedX = dragInfo.delta.x * speedModifierX;
 		orbitSpeedY = dragInfo.delta.y * speedModifierY;
-		IsInputing();
+		SetInputing();
 
 	}
 
@@ -198,7 +198,7 @@ public class scr_orbitCamera : MonoBehaviour {
 		
 	}
 
-	void IsInputing() {
+	void SetInputing() {
 		inputing = true;
 	}
 
@@ -222,7 +222,7 @@ public class scr_orbitCamera : MonoBehaviour {
 		
 	}
 
-	public void SetAcitve(bool to) {
+	public void SetActive(bool to) {
 
 		isActive = to;
 

@@ -30,7 +30,7 @@ class scr_popupHandler : MonoBehaviour {
 	
 	public void SetUpPopUp(RectTransform popup) {
 		
-		orbitCamera.SetAcitve(false);
+		orbitCamera.SetActive(false);
 		
 		popup.gameObject.SetActive(true);
 		
@@ -135,7 +135,7 @@ class scr_popupHandler : MonoBehaviour {
 		transitioningOff = false;
 		
 		currentPopUp.gameObject.SetActive(false);
-		orbitCamera.SetAcitve(true);
+		orbitCamera.SetActive(true);
 		
 		isActive = false;
 		
