@@ -110,13 +110,13 @@ class scr_animationButton : MonoBehaviour
 				}
 				else
 				{
-					var effect2 = buttonEffects[i] as scr_fxPlayAnimations;
+					var animationsEffect = buttonEffects[i] as scr_fxPlayAnimations;
 
-					if (effect2 != null)
+					if (animationsEffect != null)
 					{
-						for (int j = 0; j < effect2.animations.Length; j++) 
+						for (int j = 0; j < animationsEffect.animations.Length; j++) 
 						{
-							effect2.animations[j].Play(hackAnimation[j]);
+							animationsEffect.animations[j].Play(hackAnimation[j]);
 						}
 					}
 				}
@@ -164,13 +164,13 @@ class scr_animationButton : MonoBehaviour
 				}
 				else
 				{
-					var effect2 = buttonEffects[i] as scr_fxPlayAnimations;
+					var animationsEffect = buttonEffects[i] as scr_fxPlayAnimations;
 					
-					if (effect2 != null)
+					if (animationsEffect != null)
 					{
-						for (int j = 0; j < effect2.animations.Length; j++) 
+						for (int j = 0; j < animationsEffect.animations.Length; j++) 
 						{
-							effect2.animations[j].Play(hackAnimation[j]);
+							animationsEffect.animations[j].Play(hackAnimation[j]);
 						}
 					}
 				}

@@ -40,9 +40,9 @@ public class scr_buttonHandler : MonoBehaviour
 		// StopAllActiveAnimations.
 		for (int i = 0; i < freezerButtons.Length; i++) {
 			
-			var aButton = freezerButtons[i].GetComponent<scr_animationButton>();
-			if (aButton != null) {
-				animationButtons.Add(aButton);
+			var animationButton = freezerButtons[i].GetComponent<scr_animationButton>();
+			if (animationButton != null) {
+				animationButtons.Add(animationButton);
 			}
 		}
 	}
@@ -117,18 +117,18 @@ public class scr_buttonHandler : MonoBehaviour
 			currentUINameBG = Instantiate(bgObject, pos0, new Quaternion());
 			currentUINameBG.transform.parent = uiCamera.transform;
 			
-			var default1 = currentUINameBG.transform.localPosition;
-			currentUINameBG.transform.localPosition = new Vector3(default1.x, default1.y - 0.5f, 1.1f);
+			var bgPosition = currentUINameBG.transform.localPosition;
+			currentUINameBG.transform.localPosition = new Vector3(bgPosition.x, bgPosition.y - 0.5f, 1.1f);
 			
 			// MoveFrom slides the item in from one unit higher in local y down to its set
 			// position.
-			iTween.MoveFrom(currentUINameBG.gameObject, iTween.Hash("y", default1.y + 1, "time", 0.5f, "islocal", true));
+			iTween.MoveFrom(currentUINameBG.gameObject, iTween.Hash("y", bgPosition.y + 1, "time", 0.5f, "islocal", true));
 		}
 
-		var default2 = currentUIName.transform.localPosition;
-		currentUIName.transform.localPosition = new Vector3(default2.x, default2.y - 0.5f, 1);
+		var namePosition = currentUIName.transform.localPosition;
+		currentUIName.transform.localPosition = new Vector3(namePosition.x, namePosition.y - 0.5f, 1);
 		
-		iTween.MoveFrom(currentUIName.gameObject, iTween.Hash("y", default2.y + 1, "time", 0.5f, "islocal", true) );
+		iTween.MoveFrom(currentUIName.gameObject, iTween.Hash("y", namePosition.y + 1, "time", 0.5f, "islocal", true) );
 	}
 
 	/// <summary>
@@ -141,14 +141,14 @@ public class scr_buttonHandler : MonoBehaviour
 			return;
 		}
 
-		var default2 = currentUIName.transform.localPosition;
-		iTween.MoveTo(currentUIName.gameObject, iTween.Hash("y", default2.y + 1.3f, "time", 0.3f, "islocal", true) );
+		var namePosition = currentUIName.transform.localPosition;
+		iTween.MoveTo(currentUIName.gameObject, iTween.Hash("y", namePosition.y + 1.3f, "time", 0.3f, "islocal", true) );
 		Destroy(currentUIName.gameObject, 0.31f);
 		currentUIName = null;
 		
-		var default1 = currentUINameBG.transform.localPosition;
+		var bgPosition = currentUINameBG.transform.localPosition;
 		// The background moves to a target worked out from the label's y, not its own.
-		iTween.MoveTo(currentUINameBG.gameObject, iTween.Hash("y", default2.y + 1.3f, "time", 0.3f, "islocal", true) );
+		iTween.MoveTo(currentUINameBG.gameObject, iTween.Hash("y", namePosition.y + 1.3f, "time", 0.3f, "islocal", true) );
 		Destroy(currentUINameBG.gameObject, 0.31f);
 		currentUINameBG = null;
 	}
@@ -160,8 +160,8 @@ public class scr_buttonHandler : MonoBehaviour
 	{
 		currentUIName.sprite = sprite;
 		
-		var default2 = currentUIName.transform.localPosition;
-		iTween.MoveFrom(currentUIName.gameObject, iTween.Hash("y", default2.y + 1, "time", 0.5f, "islocal", true) );
+		var namePosition = currentUIName.transform.localPosition;
+		iTween.MoveFrom(currentUIName.gameObject, iTween.Hash("y", namePosition.y + 1, "time", 0.5f, "islocal", true) );
 	}
 
 	/// <summary>

@@ -31,9 +31,9 @@ public class scr_fxCameraProperties : MonoBehaviour, IButtonEffect
             {
                 // Zoom is the camera's local x. Only x changes, so setZoomTo -8 leaves y and z as
                 // they were, and the value is not clamped to minZoom..maxZoom here.
-                Vector3 N = camera.transform.localPosition;
-                N.x = setZoomTo;
-                camera.transform.localPosition = N;
+                Vector3 localPosition = camera.transform.localPosition;
+                localPosition.x = setZoomTo;
+                camera.transform.localPosition = localPosition;
             }
         }
         else

@@ -42,8 +42,8 @@ class scr_moveGameObjectButton : MonoBehaviour
 			}
 			
 			for (int j = 0; j < triggerActions[i].disableButtons.Length; j++) {
-				var todisable = triggerActions[i].disableButtons[j];
-				todisable.SetDisabled(true);
+				var toDisable = triggerActions[i].disableButtons[j];
+				toDisable.SetDisabled(true);
 			}
 		}
 	}

@@ -106,18 +106,18 @@ public class scr_moveGameObjectButtonToggle : MonoBehaviour {
 			
 			for(int b = 0; b < triggerOnActions[i].enableButtons.Length; b++) {
 				
-				scr_button button = triggerOnActions[i].enableButtons[b];
+				scr_button toEnable = triggerOnActions[i].enableButtons[b];
 				
-				button.SetDisabled(false);
+				toEnable.SetDisabled(false);
 				
 			}
 			
 			// Disables run after enables, so a button listed in both ends up disabled.
 			for(int b = 0; b < triggerOnActions[i].disableButtons.Length; b++) {
 				
-				scr_button button = triggerOnActions[i].disableButtons[b];
+				scr_button toDisable = triggerOnActions[i].disableButtons[b];
 				
-				button.SetDisabled(true);
+				toDisable.SetDisabled(true);
 				
 			}
 			
@@ -164,17 +164,17 @@ public class scr_moveGameObjectButtonToggle : MonoBehaviour {
 			
 			for(int b = 0; b < triggerOffActions[i].enableButtons.Length; b++) {
 				
-				scr_button button = triggerOffActions[i].enableButtons[b];
+				scr_button toEnable = triggerOffActions[i].enableButtons[b];
 				
-				button.SetDisabled(false);
+				toEnable.SetDisabled(false);
 				
 			}
 			
 			for(int b = 0; b < triggerOffActions[i].disableButtons.Length; b++) {
 				
-				scr_button button = triggerOffActions[i].disableButtons[b];
+				scr_button toDisable = triggerOffActions[i].disableButtons[b];
 				
-				button.SetDisabled(true);
+				toDisable.SetDisabled(true);
 				
 			}
 			

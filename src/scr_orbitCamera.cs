@@ -94,29 +94,29 @@ public class scr_orbitCamera : MonoBehaviour {
 
 		Debug.Log("Double tap");
 
-		float localZ = transform.localPosition.x;
+		float currentZoom = transform.localPosition.x;
 
-		float minDistance = Mathf.Abs(Mathf.Abs(localZ) - Mathf.Abs(minZoom));
-		float maxDistance = Mathf.Abs(Mathf.Abs(localZ) - Mathf.Abs(maxZoom));
+		float minDistance = Mathf.Abs(Mathf.Abs(currentZoom) - Mathf.Abs(minZoom));
+		float maxDistance = Mathf.Abs(Mathf.Abs(currentZoom) - Mathf.Abs(maxZoom));
 
 		// With the defaults -15 and -4.24, this jumps out to -15 when the zoom is nearer than 8.37
 		// units, and in to -4.24 otherwise.
 		if(minDistance - 2.5f> maxDistance) {
-			Vector3 pointerPosition = transform.localPosition;
-			transform.localPosition = new Vector3(minZoom, pointerPosition.y, pointerPosition.z);
+			Vector3 localPosition = transform.localPosition;
+			transform.localPosition = new Vector3(minZoom, localPosition.y, localPosition.z);
 		} else {
-			Vector3 pointerPosition = transform.localPosition;
-			transform.localPosition = new Vector3(maxZoom, pointerPosition.y, pointerPosition.z);
+			Vector3 localPosition = transform.localPosition;
+			transform.localPosition = new Vector3(maxZoom, localPosition.y, localPosition.z);
 		}
 		SetInputing();
 
 	}
 
-	void OnPinch (PinchInfo PI) {
+	void OnPinch (PinchInfo pinchInfo) {
 
 		if(!isActive) return;
 
-		zoomSpeed -= PI.magnitude * zoomModifierPinch;
+		zoomSpeed -= pinchInfo.magnitude * zoomModifierPinch;
 		SetInputing();
 
 	}
@@ -145,15 +145,15 @@ public class scr_orbitCamera : MonoBehaviour {
 		// units per second before damping.
 		zoomSpeed += Input.mouseScrollDelta.y * (zoomModifier * zoomModPC);
 
-		Vector3 pointerPosition = transform.localPosition;
+		Vector3 localPosition = transform.localPosition;
 
-		float currentZoom = pointerPosition.x;
+		float currentZoom = localPosition.x;
 
 		currentZoom += zoomSpeed * Time.deltaTime * 0.1f;
 
 		currentZoom = Mathf.Clamp(currentZoom, minZoom, maxZoom);
 
-		transform.localPosition = new Vector3(currentZoom, pointerPosition.y, pointerPosition.z);
+		transform.localPosition = new Vector3(currentZoom, localPosition.y, localPosition.z);
 						
 		Vector3 angles = parent.eulerAngles;
 

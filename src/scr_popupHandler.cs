@@ -14,8 +14,8 @@ class scr_popupHandler : MonoBehaviour {
 	
 	private RectTransform currentPopUp;
 
-	private Image[] canvasRenderer;
-	private Text[] canvasText;
+	private Image[] canvasImages;
+	private Text[] canvasTexts;
 
 	private Collider currentCollider;
 
@@ -37,26 +37,26 @@ class scr_popupHandler : MonoBehaviour {
 		currentPopUp = popup;
 		
 		
-		canvasRenderer = popup.GetComponentsInChildren<Image>();
-		canvasText = popup.GetComponentsInChildren<Text>();
+		canvasImages = popup.GetComponentsInChildren<Image>();
+		canvasTexts = popup.GetComponentsInChildren<Text>();
 		
 		currentCollider = popup.GetComponent<Collider>();
 		
 		// Everything starts transparent so the fade-in does not flash the popup at full alpha
 		// first.
-		for(int i = 0; i < canvasRenderer.Length; i++) {
+		for(int i = 0; i < canvasImages.Length; i++) {
 			
-			Color orgColor = canvasRenderer[i].color;
+			Color orgColor = canvasImages[i].color;
 			
-			canvasRenderer[i].color = new Color(orgColor.r, orgColor.g, orgColor.b, 0);
+			canvasImages[i].color = new Color(orgColor.r, orgColor.g, orgColor.b, 0);
 			
 		}
 		
-		for(int i = 0; i < canvasText.Length; i++) {
+		for(int i = 0; i < canvasTexts.Length; i++) {
 			
-			Color orgColor = canvasText[i].color;
+			Color orgColor = canvasTexts[i].color;
 			
-			canvasText[i].color = new Color(orgColor.r, orgColor.g, orgColor.b, 0);
+			canvasTexts[i].color = new Color(orgColor.r, orgColor.g, orgColor.b, 0);
 			
 		}
 		
@@ -69,26 +69,26 @@ class scr_popupHandler : MonoBehaviour {
 	
 	private void UpdateAlpha(float a) {
 
-		for(int i = 0; i < canvasRenderer.Length; i++) {
+		for(int i = 0; i < canvasImages.Length; i++) {
 			
 			// The first Image found, the popup's own if it has one, is capped at half alpha.
 			if(i == 0) {
-				Color orgColor = canvasRenderer[i].color;
-				canvasRenderer[i].color =  new Color(orgColor.r, orgColor.g, orgColor.b, Mathf.Clamp(a, 0, 0.5f));
+				Color orgColor = canvasImages[i].color;
+				canvasImages[i].color =  new Color(orgColor.r, orgColor.g, orgColor.b, Mathf.Clamp(a, 0, 0.5f));
 				
 			} else {
 				
-				Color orgColor = canvasRenderer[i].color;
-				canvasRenderer[i].color =  new Color(orgColor.r, orgColor.g, orgColor.b, a);
+				Color orgColor = canvasImages[i].color;
+				canvasImages[i].color =  new Color(orgColor.r, orgColor.g, orgColor.b, a);
 				
 			}
 			
 		}
 		
-		for(int i = 0; i < canvasText.Length; i++) {
+		for(int i = 0; i < canvasTexts.Length; i++) {
 			
-			Color orgColor = canvasText[i].color;
-			canvasText[i].color =  new Color(orgColor.r, orgColor.g, orgColor.b, a);
+			Color orgColor = canvasTexts[i].color;
+			canvasTexts[i].color =  new Color(orgColor.r, orgColor.g, orgColor.b, a);
 			
 		}
 		
@@ -103,18 +103,18 @@ class scr_popupHandler : MonoBehaviour {
 		// collider every press closes it.
 		if(Input.GetMouseButtonDown(0)) {
 			
-			bool didHit = true;
+			bool clickedOutside = true;
 			
 			if(currentCollider != null) {
 				
 				Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 				RaycastHit rayhit;
 				
-				didHit = !currentCollider.Raycast(ray, out rayhit, 99999);
+				clickedOutside = !currentCollider.Raycast(ray, out rayhit, 99999);
 				
 			}
 			
-			if(didHit) {
+			if(clickedOutside) {
 				StartCoroutine("TransitionOff");
 			}
 			
