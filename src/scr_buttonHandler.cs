@@ -113,8 +113,7 @@ public class scr_buttonHandler : MonoBehaviour
 		
 		if (currentUINameBG == null)
 		{
-			var pos0 = uiCamera.ViewportToWorldPoint(new Vector3(0.5f, 1, 0));
-			currentUINameBG = Instantiate(bgObject, pos0, new Quaternion());
+			currentUINameBG = Instantiate(bgObject, pos, new Quaternion());
 			currentUINameBG.transform.parent = uiCamera.transform;
 			
 			var bgPosition = currentUINameBG.transform.localPosition;
@@ -146,7 +145,6 @@ public class scr_buttonHandler : MonoBehaviour
 		Destroy(currentUIName.gameObject, 0.31f);
 		currentUIName = null;
 		
-		var bgPosition = currentUINameBG.transform.localPosition;
 		// The background moves to a target worked out from the label's y, not its own.
 		iTween.MoveTo(currentUINameBG.gameObject, iTween.Hash("y", namePosition.y + 1.3f, "time", 0.3f, "islocal", true) );
 		Destroy(currentUINameBG.gameObject, 0.31f);
@@ -175,12 +173,12 @@ public class scr_buttonHandler : MonoBehaviour
 		}
 
 		var pos = uiCamera.ViewportToWorldPoint(new Vector3(0, 1, 0));
-		currentCancelBtn = (scr_button)Instantiate(cancelAnimationButton, pos, new Quaternion());
+		currentCancelBtn = Instantiate(cancelAnimationButton, pos, new Quaternion());
 		currentCancelBtn.transform.parent = uiCamera.transform;
 
 		var defaultPosition = currentCancelBtn.transform.localPosition;
 		currentCancelBtn.transform.localPosition = new Vector3(defaultPosition.x + 0.5f, defaultPosition.y - 0.5f, 1);
-		currentCancelBtn.transform.localEulerAngles = new Vector3(0, 0, 0);
+		currentCancelBtn.transform.localEulerAngles = Vector3.zero;
 		// It must raycast through the UI camera rather than Camera.main.
 		currentCancelBtn.viewCamera = uiCamera;
 

@@ -39,7 +39,7 @@ public class scr_orbitCamera : MonoBehaviour {
 		
 		// Keeping the screen awake lets the idle auto-turn play with no touches.
 		Application.targetFrameRate = 60;
-		Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		transform = GetComponent<Transform>();
 		
