@@ -77,7 +77,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J1_IntroFliesTheCarriageInThenActivatesItsItems()
+    public void IntroFliesTheCarriageInThenActivatesItsItems()
     {
         ShowcaseScene.Build();
         var carriage = Find("carriage").transform;
@@ -100,7 +100,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_DragTurnsTheCarriage_ScrollPinchAndDoubleTapZoom()
+    public void DragTurnsTheCarriage_ScrollPinchAndDoubleTapZoom()
     {
         Started();
         var carriage = Find("carriage").transform;
@@ -155,7 +155,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_ButtonPressesOnReleaseOverItsCollider()
+    public void ButtonPressesOnReleaseOverItsCollider()
     {
         Started();
         var button = Get<scr_button>("snapButton");
@@ -213,7 +213,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_AnimationButtonPlaysUntilTheCancelButtonPutsAllBack()
+    public void AnimationButtonPlaysUntilTheCancelButtonPutsAllBack()
     {
         Started();
         var shelf = Get<scr_button>("shelfButton");
@@ -262,7 +262,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_NameLabelSlidesInChangesAndSlidesOut()
+    public void NameLabelSlidesInChangesAndSlidesOut()
     {
         Started();
         Do("click orbitButton", "wait 0.25");
@@ -286,7 +286,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_ButtonEffectsMoveTheCameraAndRunTheMachines()
+    public void ButtonEffectsMoveTheCameraAndRunTheMachines()
     {
         Started();
         var carriage = Find("carriage").transform;
@@ -330,7 +330,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_CanvasButtonGrowsWhilePressedAndRunsItsEffectsOnClick()
+    public void CanvasButtonGrowsWhilePressedAndRunsItsEffectsOnClick()
     {
         Started();
         var icon = Find("backIcon").transform;
@@ -351,7 +351,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_MoveButtonMovesItsObjectsAndSwapsTheButtons()
+    public void MoveButtonMovesItsObjectsAndSwapsTheButtons()
     {
         Started();
         var tray = Find("tray").transform;
@@ -371,7 +371,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_DoorTogglesAlternate_TheResetButtonAndTheFreezerStartThemOver()
+    public void DoorTogglesAlternate_TheResetButtonAndTheFreezerStartThemOver()
     {
         Started();
         var door = Find("frontDoor").transform;
@@ -420,7 +420,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_InfoPopupFadesInStopsTheCameraAndClosesOnAClickElsewhere()
+    public void InfoPopupFadesInStopsTheCameraAndClosesOnAClickElsewhere()
     {
         Started();
         var carriage = Find("carriage").transform;
@@ -448,7 +448,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_SnapButtonMovesOnlyTheCarriagePosition()
+    public void SnapButtonMovesOnlyTheCarriagePosition()
     {
         Started();
         var carriage = Find("carriage").transform;
@@ -463,7 +463,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_LabelsTurnToOrAwayFromTheCamera()
+    public void LabelsTurnToOrAwayFromTheCamera()
     {
         Started();
         var camera = Find("mainCamera").transform.position;
@@ -479,7 +479,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_FruitAnimationsPlayFromTheirEvents()
+    public void FruitAnimationsPlayFromTheirEvents()
     {
         ShowcaseScene.Build();
         Do("wait 0.1");
@@ -506,7 +506,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_ScreenFadesInOnStartAndOutOnRequest_IgnoringAStartWhileFading()
+    public void ScreenFadesInOnStartAndOutOnRequest_IgnoringAStartWhileFading()
     {
         ShowcaseScene.Build();
         var fade = Get<OVRScreenFade>("mainCamera");
@@ -533,7 +533,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_BackKeyQuitsOnAndroidOnly()
+    public void BackKeyQuitsOnAndroidOnly()
     {
         ShowcaseScene.Build();
         int quits = 0;
@@ -554,7 +554,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_AnchorsAreTheMainCamerasViewportPointsOnItsNearPlane()
+    public void AnchorsAreTheMainCamerasViewportPointsOnItsNearPlane()
     {
         Started();
         var camera = Camera.main;
